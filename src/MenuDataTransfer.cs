@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class MenuDataTransfer : MonoBehaviour {
+
+	public int SlowmotionCount;
+	public int SpeedUpCount;
+
+	/// <summary>
+	/// Keeps the newest copy: every other instance is destroyed, so the counts carried in win over
+	/// the scene's own copy.
+	/// </summary>
+	void Start () {
+		var otherInstances = FindObjectsOfType<MenuDataTransfer>();
+		foreach (var instance in otherInstances) {
+			if(instance != this) {
+				Destroy(instance.gameObject);
+			}
+		}
+	}
+
+	public void DontDestroyOnLoad() {
+		// DontDestroyOnLoad works only on root objects, so the parent is dropped first.
+		transform.SetParent(null);
+		DontDestroyOnLoad(gameObject);
+	}
+}
