@@ -79,11 +79,10 @@ public class AchieveTrigger : AnimationTrigger
 			{
 				// Only the positive difference from the current progress is sent; if progress is
 				// already at or above the target, nothing is sent. Example: a target of 100 with
-				// 40 current sends 0.6.
+				// 40 current sends 60.
 				float realIncrement = progress - Singleton<UM_GameServiceManager>.Instance.GetAchievementProgress(achieveKey);
 				if (realIncrement > 0)
 				{
-					realIncrement /= 100;
 					gameObject.Log("Increment on " + realIncrement);
 					Singleton<UM_GameServiceManager>.Instance.IncrementAchievement(achieveKey, realIncrement);
 				}

@@ -103,7 +103,7 @@ public class Carousel : MonoBehaviour {
 						m.enabled = false;
 					}
 				} else {
-					currentScene = k;
+					currentScene = finalK;
 				}
 			}
 		}

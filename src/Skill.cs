@@ -101,8 +101,8 @@ public abstract class Skill : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Level is clamped to the last table entry, so with durations {1, 2} level 1 gives 2 seconds
-	/// and level 5 still gives 2.
+	/// The entry at Level - 1 is the current level's length, clamped to the last table entry, so with
+	/// durations {1, 2} level 1 gives 1 second, level 2 gives 2 and level 5 still gives 2.
 	/// </summary>
 	protected
 	float GetDuration()
@@ -111,9 +111,7 @@ public abstract class Skill : MonoBehaviour
 			return tutorialDuration;
 
 		List<float> durations = GetDurations_private();
-		// Since Level starts at 1, entry 0 of a durations table is reached only through this clamp
-		// on a one-entry table.
-		var levelTmp = Mathf.Min(durations.Count-1, Level);
+		var levelTmp = Mathf.Min(durations.Count-1, Level - 1);
 
 		return durations[levelTmp];
 	}

@@ -130,9 +130,9 @@ public class SkillSlowmotion : Skill
 
 		float timeScale;
 
-		// With timeScale 0.5, 0.2 s into the run gives 1 - 0.5 * 0.5 = 0.75.
+		// With timeScale 0.25, 0.2 s into the run gives 1 - 0.5 * 0.75 = 0.625.
 		if (elapsed < startSmoothTime)
-			timeScale = 1 - (elapsed / startSmoothTime) * this.timeScale;
+			timeScale = 1 - (elapsed / startSmoothTime) * (1 - this.timeScale);
 		else if (elapsed > GetDuration() - startSmoothTime) {
 			float startEnd = GetDuration() - startSmoothTime;
 			float arcElapsed = elapsed - startEnd;

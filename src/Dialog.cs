@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Dialog : MonoBehaviour
+{
+	public void Open()
+	{
+		gameObject.SetActive(true);
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty engine, with the game's static state back at its start; the log is kept.
+/// </summary>
+public abstract class EngineTest
+{
+	protected readonly StringWriter log = new StringWriter();
+
+	protected EngineTest()
+	{
+		Host.Reset();
+		typeof(Wallet).GetField("coins", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+		BoostHelper.time = 0;
+		Console.SetOut(log);
+	}
+
+	/// <summary>An inactive object, so its fields can be filled before Awake as a scene does.</summary>
+	protected static GameObject Make(string name, string tag = "Untagged")
+	{
+		var go = new GameObject(name) { tag = tag };
+		go.SetActive(false);
+		return go;
+	}
+
+	protected static void ConnectGameService()
+	{
+		UM_GameServiceManager.Instance.Connect();
+		Host.Step();
+	}
+}
