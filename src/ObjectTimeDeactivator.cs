@@ -1,12 +1,13 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class ObjectTimeDeactivator : MonoBehaviour
 {
     public float timeToLife;
     public string deactivateTimeKey;
 
-    private float deactivateTime;
+    private double deactivateTime;
     private DateTime beginDate = new DateTime(2016, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     protected void Awake()
     {
@@ -16,14 +17,14 @@ public class ObjectTimeDeactivator : MonoBehaviour
         }
 
         // With no saved key the deadline is 0, so the object hides on its first Update until
-        // StartTimer runs.
-        deactivateTime = PlayerPrefs.GetFloat(deactivateTimeKey, 0f);
+        // StartTimer runs. Seconds since 2016 are kept as double text: a float is 32 s coarse there.
+        deactivateTime = double.Parse(PlayerPrefs.GetString(deactivateTimeKey, "0"), CultureInfo.InvariantCulture);
     }
 
     public void StartTimer()
     {
         deactivateTime = GetTime() + timeToLife;
-        PlayerPrefs.SetFloat(deactivateTimeKey, deactivateTime);
+        PlayerPrefs.SetString(deactivateTimeKey, deactivateTime.ToString("R", CultureInfo.InvariantCulture));
 
         // Applies visibility immediately, since an inactive object receives no Update calls.
         Update();
@@ -35,8 +36,8 @@ public class ObjectTimeDeactivator : MonoBehaviour
         gameObject.SetActive(GetTime() < deactivateTime);
     }
 
-    private float GetTime()
+    private double GetTime()
     {
-        return (float)(DateTime.UtcNow - beginDate).TotalSeconds;
+        return (DateTime.UtcNow - beginDate).TotalSeconds;
     }
 }

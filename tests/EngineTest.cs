@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +28,20 @@ public abstract class EngineTest
 		var go = new GameObject(name) { tag = tag };
 		go.SetActive(false);
 		return go;
+	}
+
+	/// <summary>Plays a level of that many souls and saves it as finished.</summary>
+	protected static void PlayLevel(string scene, int souls, int caught, int deaths)
+	{
+		SceneManager.LoadScene(scene);
+		for (int i = 0; i < souls; i++)
+			Make("Soul", Evil.Tag.SOUL).SetActive(true);
+		ProgressSaver saver = Make("Saver").AddComponent<ProgressSaver>();
+		saver.gameObject.SetActive(true);
+		Host.Step();
+		saver.GetProgress().countOfCatchedLights = caught;
+		saver.GetProgress().countOfDeath = deaths;
+		saver.Save();
 	}
 
 	protected static void ConnectGameService()

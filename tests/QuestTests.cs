@@ -5,19 +5,6 @@ using Xunit;
 
 public class QuestTests : EngineTest
 {
-	static void PlayLevel(string scene, int souls, int caught, int deaths)
-	{
-		SceneManager.LoadScene(scene);
-		for (int i = 0; i < souls; i++)
-			Make("Soul", Evil.Tag.SOUL).SetActive(true);
-		ProgressSaver saver = Make("Saver").AddComponent<ProgressSaver>();
-		saver.gameObject.SetActive(true);
-		Host.Step();
-		saver.GetProgress().countOfCatchedLights = caught;
-		saver.GetProgress().countOfDeath = deaths;
-		saver.Save();
-	}
-
 	[Fact]
 	public void SavedLevelsMoveTheQuestsAndACompletedOnePaysItsReward()
 	{
