@@ -313,7 +313,11 @@ namespace UnityEngine
 		/// <summary>A new, empty engine: no objects, fresh time, input, prefs and services.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray()) Object.Destroy(go);
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				go.components.ForEach(c => c.destroyed = true);
+			}
 			objects.Clear();
 			Time.Reset();
 			Input.touches = new Touch[0];
