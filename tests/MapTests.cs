@@ -182,8 +182,7 @@ public class MapTests : EngineTest
 		Assert.Equal("Lake", SceneManager.GetActiveScene().name);
 	}
 
-	[Fact]
-	public void MapPansWithOneFingerClampedAtTheRightBorderUnlessPaused()
+	static TouchKitMover MakeMap()
 	{
 		Screen.width = 1920;
 		Screen.height = 1080;
@@ -196,26 +195,47 @@ public class MapTests : EngineTest
 		mover.rightBorder = border.transform;
 		mover.AdditionalOffset = new Vector3(0.5f, 0);
 		map.SetActive(true);
-		Action<float> pan = dx =>
-		{
-			Input.SetTouches(new Vector2(900, 500));
-			Host.Step();
-			Input.SetTouches(new Vector2(900 + dx, 500));
-			Host.Step();
-			Input.SetTouches();
-			Host.Step();
-		};
+		return mover;
+	}
 
-		pan(192);
-		Assert.Equal(0.5f - 1.7778f, map.transform.position.x, 3);
-		Assert.Equal(0, map.transform.position.y);
-		pan(-960);
-		Assert.Equal(2, map.transform.position.x, 3);
+	static void Pan(float dx, int fingers = 1)
+	{
+		Input.SetTouches(Enumerable.Repeat(new Vector2(900, 500), fingers).ToArray());
+		Host.Step();
+		Input.SetTouches(Enumerable.Repeat(new Vector2(900 + dx, 500), fingers).ToArray());
+		Host.Step();
+		Input.SetTouches();
+		Host.Step();
+	}
+
+	[Fact]
+	public void MapPansWithOneFingerClampedAtTheRightBorderUnlessPaused()
+	{
+		TouchKitMover mover = MakeMap();
+		Transform map = mover.transform;
+
+		Pan(192);
+		Assert.Equal(0.5f - 1.7778f, map.position.x, 3);
+		Assert.Equal(0, map.position.y);
+		Pan(-960);
+		Assert.Equal(2, map.position.x, 3);
 		mover.SetPause(true);
-		pan(192);
-		Assert.Equal(2, map.transform.position.x, 3);
-		map.SetActive(false);
-		Assert.Equal(new Vector3(0, 1), map.transform.position);
+		Pan(192);
+		Assert.Equal(2, map.position.x, 3);
+		mover.gameObject.SetActive(false);
+		Assert.Equal(new Vector3(0, 1), map.position);
+	}
+
+	[Fact]
+	public void OnIPhoneTheMapPansWithTwoFingers()
+	{
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Transform map = MakeMap().transform;
+
+		Pan(192);
+		Assert.Equal(0.5f, map.position.x, 3);
+		Pan(192, 2);
+		Assert.Equal(0.5f - 1.7778f, map.position.x, 3);
 	}
 
 	[Fact]
