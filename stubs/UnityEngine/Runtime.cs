@@ -32,7 +32,7 @@ namespace UnityEngine
 		public Vector2 position;
 	}
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space, A, B, C }
+	public enum KeyCode { None, Escape, Space }
 
 	/// <summary>The host sets the touches and mouse; keys pressed with PressKey count for one frame.</summary>
 	public static class Input
