@@ -17,9 +17,15 @@ public abstract class EngineTest
 	protected EngineTest()
 	{
 		Host.Reset();
-		typeof(Wallet).GetField("coins", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+		ForgetLoadedCoins();
 		BoostHelper.time = 0;
 		Console.SetOut(log);
+	}
+
+	/// <summary>Wallet loads its coins from prefs again on the next read.</summary>
+	protected static void ForgetLoadedCoins()
+	{
+		typeof(Wallet).GetField("coins", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
 	}
 
 	/// <summary>An inactive object, so its fields can be filled before Awake as a scene does.</summary>

@@ -15,7 +15,7 @@ public class SkillTests : EngineTest
 		Wallet.RemoveCoins(20);
 		Wallet.AddCoins(0);
 		Wallet.onChanged = null;
-		typeof(Wallet).GetField("coins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
+		ForgetLoadedCoins();
 
 		Assert.Equal(new[] { 0, 50, 30 }, heard);
 		Assert.Equal(30, Wallet.Coins);
