@@ -138,10 +138,16 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
 		else
 		{
 			Singleton<UM_GameServiceManager>.Instance.Connect();
-			// Subscribed only while connecting; the handler removes itself so a later connect
-			// doesn't post twice.
+			// Subscribed once, only while connecting; the handler removes itself so a later connect
+			// doesn't post twice, and so does OnDestroy.
+			UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 		}
+	}
+
+	void OnDestroy()
+	{
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
 	}
 
 	void OnPlayerConnected()

@@ -14,7 +14,7 @@ public class SkillShield : Skill
 	public
 	static
 	new List<float> durations = new List<float>() {
-		1, 2
+		1, 2, 3
 	};
 
 	public
@@ -76,8 +76,8 @@ public class SkillShield : Skill
 	protected override
 	float NextLevelDurationUpgrade()
 	{
-		// Gain from the next level: at level 1, 2 - 1 = 1 second. From level 2 on there is no
-		// entry at Level, so -1 is returned.
+		// Gain from the next level: at level 1, 2 - 1 = 1 second. At level 3 there is no entry
+		// at Level, so -1 is returned.
 		if (Level >= durations.Count)
 			return -1;
 

@@ -180,12 +180,14 @@ public class SkillTests : EngineTest
 		read(shield.SetLevelUpPriceText);
 		Wallet.AddCoins(1200);
 		shield.BuyNextLevel();
+		read(shield.SetLevelUpInfoText);
+		read(shield.SetLevelUpPriceText);
 		shield.BuyNextLevel();
 		read(shield.SetLevelUpInfoText);
 		read(shield.SetLevelUpPriceText);
 		read(shield.SetReceivedText);
 
-		Assert.Equal(new[] { "Level 1", "+1 s", "400", "Max level", "Max level", "Level 3 reached" }, texts);
+		Assert.Equal(new[] { "Level 1", "+1 s", "400", "+1 s", "800", "Max level", "Max level", "Level 3 reached" }, texts);
 	}
 
 	[Fact]
@@ -195,8 +197,11 @@ public class SkillTests : EngineTest
 		transfer.SlowmotionCount = 2;
 		transfer.SpeedUpCount = 3;
 		transfer.gameObject.SetActive(true);
+		Host.Step();
 		transfer.DontDestroyOnLoad();
 		SceneManager.LoadScene("Forest");
+		Make("SceneMenuData").AddComponent<MenuDataTransfer>().gameObject.SetActive(true);
+		Host.Step();
 
 		GameObject level = Make("Skills");
 		SkillSlowmotion slowmotion = level.AddComponent<SkillSlowmotion>();
