@@ -14,47 +14,37 @@ public abstract class Skill : MonoBehaviour
 	public Text counter;
 	public Animator playerAnimator;
 
-	public
-		UnityEvent
-			onActivate;
+	public UnityEvent onActivate;
 
 	public UnityEvent onDeactivate;
 	public UnityEvent onDeactivateLast;
 
 	[Space]
-	public
-		bool
-			forceActive;
+	public bool forceActive;
 
-	public UnityEvent
-		update;
+	public UnityEvent update;
 
 	public UnityEvent onBuy;
 	public UnityEvent onMaxLevel;
 
-	private
-	bool isActive;
+	private bool isActive;
 
-	private float
-		endTime;
+	private float endTime;
 
 	private bool tutorial;
 	private float tutorialDuration;
 
-	public
-	int Count { get; set; }
+	public int Count { get; set; }
 
 	private int level = 1;
 
-	public
-	int Level {
+	public int Level {
 		get {
 			return level;
 		}
 	}
 
-	public
-	bool  IsActive {
+	public bool IsActive {
 		get {
 			return isActive;
 		}
@@ -68,10 +58,7 @@ public abstract class Skill : MonoBehaviour
 	protected abstract bool IsAvailable_private();
 	protected abstract List<float> GetDurations_private();
 
-	protected
-
-	virtual
-	void Start()
+	protected virtual void Start()
 	{
 		if (GetAnimatorVariable() != null && playerAnimator == null)
 			gameObject.LogError("Player Animator is null");
@@ -93,8 +80,7 @@ public abstract class Skill : MonoBehaviour
 			onMaxLevel.Invoke();
 	}
 
-	public
-	void ActivateTutorial(float duration)
+	public void ActivateTutorial(float duration)
 	{
 		tutorial = true;
 		tutorialDuration = duration;
@@ -104,45 +90,31 @@ public abstract class Skill : MonoBehaviour
 	/// The entry at Level - 1 is the current level's length, clamped to the last table entry, so with
 	/// durations {1, 2} level 1 gives 1 second, level 2 gives 2 and level 5 still gives 2.
 	/// </summary>
-	protected
-	float GetDuration()
+	protected float GetDuration()
 	{
 		if (tutorial)
 			return tutorialDuration;
 
 		List<float> durations = GetDurations_private();
-		var levelTmp = Mathf.Min(durations.Count-1, Level - 1);
-
-		return durations[levelTmp];
+		return durations[Mathf.Min(durations.Count - 1, Level - 1)];
 	}
 
-	public
+	public abstract void ReceiveMenuData(MenuDataReceiver receiver);
 
-	abstract
-	void ReceiveMenuData(MenuDataReceiver receiver);
-
-	protected
-	virtual
-	string GetAnimatorVariable()
+	protected virtual string GetAnimatorVariable()
 	{
 		return null;
 	}
 
-	protected
-	virtual
-	void OnActivated()
+	protected virtual void OnActivated()
 	{
 	}
 
-	protected
-	    virtual
-	    void OnInvoking(float precent)
+	protected virtual void OnInvoking(float percent)
 	{
 	}
 
-	public
-	virtual
-	void BuyNextLevel()
+	public virtual void BuyNextLevel()
 	{
 		int levelUpPrice = LevelUpPrice();
 
@@ -167,14 +139,12 @@ public abstract class Skill : MonoBehaviour
 		}
 	}
 
-	public
-	void SetLevelText(Text text)
+	public void SetLevelText(Text text)
 	{
 		text.text = string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("UI_DIALOG_SHOP_SKILL_LEVEL"), Level);
 	}
 
-	public
-	void SetLevelUpInfoText(Text text)
+	public void SetLevelUpInfoText(Text text)
 	{
 		float duration = NextLevelDurationUpgrade();
 
@@ -184,8 +154,7 @@ public abstract class Skill : MonoBehaviour
 			text.text = SmartLocalization.LanguageManager.Instance.GetTextValue("UI_DIALOG_SHOP_SKILL_MAX");
 	}
 
-	public
-	void SetLevelUpPriceText(Text text)
+	public void SetLevelUpPriceText(Text text)
 	{
 		int price = LevelUpPrice();
 
@@ -195,16 +164,12 @@ public abstract class Skill : MonoBehaviour
 			text.text =  SmartLocalization.LanguageManager.Instance.GetTextValue("UI_DIALOG_SHOP_SKILL_MAX");
 	}
 
-	public
-	void SetReceivedText(Text text)
+	public void SetReceivedText(Text text)
 	{
 		text.text =  string.Format(SmartLocalization.LanguageManager.Instance.GetTextValue("UI_DIALOG_RECEIVED_SKILL_UPDATE"), Level);
 	}
 
-	protected
-
-	virtual
-	void Update()
+	protected virtual void Update()
 	{
 		if (IsActive) {
 			if (GetAnimatorVariable() != null && playerAnimator) {
@@ -217,9 +182,9 @@ public abstract class Skill : MonoBehaviour
 			// Elapsed is clamped at zero. When zero, which holds on the activation frame, progress
 			// reports 1 rather than 0.
 			float elapsed = Mathf.Max(0, GetDuration() - (endTime - Time.unscaledTime));
-			float precent = elapsed == 0 ? 1.0f : elapsed / GetDuration();
+			float percent = elapsed == 0 ? 1.0f : elapsed / GetDuration();
 
-			OnInvoking(precent);
+			OnInvoking(percent);
 
 			// OnInvoking runs before this check, so subclasses get one last call on the frame the
 			// skill ends and can restore their state.
@@ -236,17 +201,13 @@ public abstract class Skill : MonoBehaviour
 		}
 	}
 
-	public
-
-	void UpdateUI()
+	public void UpdateUI()
 	{
 		if (counter)
 			counter.text = string.Empty + Count;
 	}
 
-	public
-
-	void Activate()
+	public void Activate()
 	{
 		// A charge is consumed only when none is running, so a second activation during a run does
 		// nothing and keeps its charge.

@@ -11,41 +11,29 @@ public class SkillShield : Skill
 	/// of the next level. With prices {0, 400, 800} level 1 pays 400, level 2 pays 800, and level 3
 	/// is max.
 	/// </summary>
-	public
-	static
-	new List<float> durations = new List<float>() {
+	public static List<float> durations = new List<float>() {
 		1, 2, 3
 	};
 
-	public
-	static
-	new List<int> prices = new List<int>() {
+	public static List<int> prices = new List<int>() {
 		0, 400, 800
 	};
 
-	public
-	static
-	bool IsAvailable()
+	public static bool IsAvailable()
 	{
 		return PlayerPrefs.GetInt(IS_AVAILABLE_KEY, 0) == 1;
 	}
 
-	public
-	static
-	void SetAvailable(bool value)
+	public static void SetAvailable(bool value)
 	{
 		PlayerPrefs.SetInt(IS_AVAILABLE_KEY, value ? 1 : 0);
 	}
 
-	protected override
-	bool IsAvailable_private() { return IsAvailable(); }
+	protected override bool IsAvailable_private() { return IsAvailable(); }
 
-	protected override
+	protected override List<float> GetDurations_private() { return durations; }
 
-	List<float> GetDurations_private() { return durations; }
-
-	protected override
-	string GetAnimatorVariable()
+	protected override string GetAnimatorVariable()
 	{
 		return "BeShieldTime";
 	}
@@ -57,15 +45,12 @@ public class SkillShield : Skill
 
 	protected override int GetLevel_private() { return GetLevel(); }
 
-	protected override
-
-	void SaveLevel()
+	protected override void SaveLevel()
 	{
 		PlayerPrefs.SetInt(LEVEL_KEY, Level);
 	}
 
-	protected override
-	int LevelUpPrice()
+	protected override int LevelUpPrice()
 	{
 		if (prices.Count <= Level)
 			return -1;
@@ -73,8 +58,7 @@ public class SkillShield : Skill
 		return prices[Level];
 	}
 
-	protected override
-	float NextLevelDurationUpgrade()
+	protected override float NextLevelDurationUpgrade()
 	{
 		// Gain from the next level: at level 1, 2 - 1 = 1 second. At level 3 there is no entry
 		// at Level, so -1 is returned.
@@ -84,8 +68,7 @@ public class SkillShield : Skill
 		return durations[Level] - durations[Level - 1];
 	}
 
-	public override
-	void ReceiveMenuData(MenuDataReceiver receiver)
+	public override void ReceiveMenuData(MenuDataReceiver receiver)
 	{
 		if (receiver.MenuData != null) {
 		}

@@ -12,27 +12,20 @@ public class SkillSlowmotion : Skill
 	private const string IS_AVAILABLE_KEY = "IS_SLOWMOTION_AVAILABLE";
 	private const string LEVEL_KEY = "SLOWMOTION_LEVEL";
 
-	public
-	float timeScale = 0.5f,
-	deactivateSoundDuration = 0.5f;
+	public float timeScale = 0.5f, deactivateSoundDuration = 0.5f;
 
-	public
-	static
-	new List<float> durations = new List<float>() {
+	public static List<float> durations = new List<float>() {
 		2, 4, 6, 8, 9, 10
 	};
 
-	public
-	static
-	new List<int> prices = new List<int>() {
+	public static List<int> prices = new List<int>() {
 		0, 300, 1500, 5000, 15000, 25000
 	};
 
 	private const float startSmoothTime = 0.4f;
 	private const float endSmoothTime = 0.4f;
 
-	public UnityEvent
-		onInDeactivation;
+	public UnityEvent onInDeactivation;
 
 	private bool onInDeactivationActivated = false;
 
@@ -86,13 +79,10 @@ public class SkillSlowmotion : Skill
 		}
 	}
 
-	private 
-	TimeUtils timeUtils;
-	private 
-	float unscaledStartTime;
+	private TimeUtils timeUtils;
+	private float unscaledStartTime;
 
-	public override
-	void BuyNextLevel()
+	public override void BuyNextLevel()
 	{
 		base.BuyNextLevel();
 
@@ -102,8 +92,7 @@ public class SkillSlowmotion : Skill
 			UM_GameServiceManager.Instance.UnlockAchievement("MaxSlowmotion");
 	}
 
-	protected override
-	void Start()
+	protected override void Start()
 	{
 		base.Start();
 
@@ -121,10 +110,9 @@ public class SkillSlowmotion : Skill
 		onInDeactivationActivated = false;
 	}
 
-	protected override
-	void OnInvoking(float precent)
+	protected override void OnInvoking(float percent)
 	{
-		base.OnInvoking(precent);
+		base.OnInvoking(percent);
 
 		float elapsed = Time.unscaledTime - unscaledStartTime;
 

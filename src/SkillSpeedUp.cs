@@ -11,65 +11,44 @@ public class SkillSpeedUp : Skill
 	private const string IS_AVAILABLE_KEY = "IS_SPEEDUP_AVAILABLE";
 	private const string LEVEL_KEY = "SPEEDUP_LEVEL";
 
-	public
-	float scaleX = 1.5f, scaleY = 1.5f,
-	      deactivateSoundDuration = 0.5f;
-	public
-	PlayerEngine engine;
+	public float scaleX = 1.5f, scaleY = 1.5f, deactivateSoundDuration = 0.5f;
+	public PlayerEngine engine;
 
-	public
-	static
-	new List<float> durations = new List<float>() {
+	public static List<float> durations = new List<float>() {
 		2, 4, 6, 8, 9, 10
 	};
 
-	public
-	static
-	new List<int> prices = new List<int>() {
+	public static List<int> prices = new List<int>() {
 		0, 300, 1500, 5000, 15000, 25000
 	};
 
-	public
-	static
-	bool IsAvailable()
+	public static bool IsAvailable()
 	{
 		return PlayerPrefs.GetInt(IS_AVAILABLE_KEY, 0) == 1;
 	}
 
-	public
-	static
-	void SetAvailable(bool value)
+	public static void SetAvailable(bool value)
 	{
 		PlayerPrefs.SetInt(IS_AVAILABLE_KEY, value ? 1 : 0);
 	}
 
-	protected override
-	bool IsAvailable_private() { return IsAvailable(); }
+	protected override bool IsAvailable_private() { return IsAvailable(); }
 
-	protected override
-
-	List<float> GetDurations_private() { return durations; }
+	protected override List<float> GetDurations_private() { return durations; }
 
 	private const float startSmoothTime = 0.4f;
 	private const float endSmoothTime = 0.4f;
 
-	public UnityEvent
-		onInDeactivation;
+	public UnityEvent onInDeactivation;
 
 	private bool onInDeactivationActivated = false;
 
-	private
-	float startPower;
-	private
-	float startSpeed;
-	private
-	float startxSmoothGoing;
-	private
-	float startxSmoothStopping;
-	private
-	float startySmoothFlying;
-	private
-	float startySmoothFalling;
+	private float startPower;
+	private float startSpeed;
+	private float startxSmoothGoing;
+	private float startxSmoothStopping;
+	private float startySmoothFlying;
+	private float startySmoothFalling;
 
 	public static int GetLevel()
 	{
@@ -78,15 +57,12 @@ public class SkillSpeedUp : Skill
 
 	protected override int GetLevel_private() { return GetLevel(); }
 
-	protected override
-
-	void SaveLevel()
+	protected override void SaveLevel()
 	{
 		PlayerPrefs.SetInt(LEVEL_KEY, Level);
 	}
 
-	protected override
-	int LevelUpPrice()
+	protected override int LevelUpPrice()
 	{
 		if (prices.Count <= Level)
 			return -1;
@@ -94,8 +70,7 @@ public class SkillSpeedUp : Skill
 		return prices[Level];
 	}
 
-	protected override
-	float NextLevelDurationUpgrade()
+	protected override float NextLevelDurationUpgrade()
 	{
 		if (Level >= durations.Count)
 			return -1;
@@ -103,16 +78,14 @@ public class SkillSpeedUp : Skill
 		return durations[Level] - durations[Level - 1];
 	}
 
-	public override
-	void ReceiveMenuData(MenuDataReceiver receiver)
+	public override void ReceiveMenuData(MenuDataReceiver receiver)
 	{
 		if (receiver.MenuData != null) {
 			Count = receiver.MenuData.SpeedUpCount;
 		}
 	}
 
-	public override
-	void BuyNextLevel()
+	public override void BuyNextLevel()
 	{
 		base.BuyNextLevel();
 
@@ -120,11 +93,9 @@ public class SkillSpeedUp : Skill
 			UM_GameServiceManager.Instance.UnlockAchievement("MaxSpeedUp");
 	}
 
-	private
-	float unscaledStartTime;
+	private float unscaledStartTime;
 
-	protected override
-	void Start()
+	protected override void Start()
 	{
 		base.Start();
 	}
@@ -146,10 +117,8 @@ public class SkillSpeedUp : Skill
 		startySmoothFalling = engine.ySmoothFalling;
 	}
 
-	float GetScale(float x, float scale)
+	float GetScale(float elapsed, float scale)
 	{
-		float elapsed = x;
-
 		float scaleX;
 
 		// With scale 1.5, 0.2 s in gives 1 + 0.5 * 0.5 = 1.25. The end ramp falls back to 1 at the
@@ -168,10 +137,9 @@ public class SkillSpeedUp : Skill
 		return scaleX;
 	}
 
-	protected override
-	void OnInvoking(float precent)
+	protected override void OnInvoking(float percent)
 	{
-		base.OnInvoking(precent);
+		base.OnInvoking(percent);
 
 		float elapsed = Time.unscaledTime - unscaledStartTime;
 		float scaleX = GetScale(elapsed, this.scaleX);
@@ -192,9 +160,7 @@ public class SkillSpeedUp : Skill
 			Multiply(1, 1);
 	}
 
-	private
-
-	void Multiply(float x, float y)
+	private void Multiply(float x, float y)
 	{
 		engine.power = startPower * y;
 		engine.speed = startSpeed * x;

@@ -10,14 +10,11 @@ public class Wallet
 
 	private static int coins = NOT_LOADED;
 
-	public delegate
-	void OnChanged(int coins);
+	public delegate void OnChanged(int coins);
 
 	public static OnChanged onChanged;
 
-	public
-	static
-	int Coins {
+	public static int Coins {
 		get {
 			// Loaded lazily on first read, and listeners are told of the loaded value.
 			if (coins == NOT_LOADED) {
@@ -40,17 +37,12 @@ public class Wallet
 		}
 	}
 
-	public
-
-	static
-	void AddCoins(int value)
+	public static void AddCoins(int value)
 	{
 		Coins += value;
 	}
 
-	public
-	static
-	void RemoveCoins(int value)
+	public static void RemoveCoins(int value)
 	{
 		Coins -= value;
 	}
