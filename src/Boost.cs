@@ -14,7 +14,7 @@ public abstract class Boost : AnimateObjects
 	{
 		// Fires once only; later player contacts are ignored even while the collider stays
 		// enabled.
-		if (!used && "Player".Equals(other.gameObject.tag))
+		if (!used && Evil.Tag.PLAYER.Equals(other.gameObject.tag))
 		{
 			used = true;
 			Animate();

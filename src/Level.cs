@@ -118,7 +118,7 @@ public class Level : MonoBehaviour {
 			if(IsLevelTimeLocked()) {
 				levelLockTimer.gameObject.SetActive(true);
 				var timeLeft = unlockTime - DateTime.Now;
-				levelLockTimer.text = TextUtils.BonuesLevelLockTimer(timeLeft);
+				levelLockTimer.text = TextUtils.BonusLevelLockTimer(timeLeft);
 				
 			} else {
 				if(wasLocked){

@@ -6,7 +6,7 @@ public static class TextUtils
 	/// <summary>
 	/// "hh:mm:ss"; the hours go past 24.
 	/// </summary>
-	public static string BonuesLevelLockTimer(TimeSpan time)
+	public static string BonusLevelLockTimer(TimeSpan time)
 	{
 		return string.Format("{0:00}:{1:00}:{2:00}", (int)time.TotalHours, time.Minutes, time.Seconds);
 	}

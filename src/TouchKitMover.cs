@@ -36,7 +36,7 @@ public class TouchKitMover : MonoBehaviour {
 	void OnEnable () {
 		gameObject.Log("TouchKitMover Enable " + AdditionalOffset);
 		// Saved so OnDisable can put the map back, undoing both panning and the offset.
-		startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		startPosition = transform.position;
 		transform.position += AdditionalOffset;
 
 		TouchKit.addGestureRecognizer(recognizer);
@@ -45,7 +45,7 @@ public class TouchKitMover : MonoBehaviour {
 	void OnDisable () {
 		gameObject.Log("TouchKitMover Disable " + AdditionalOffset);
 		TouchKit.removeGestureRecognizer(recognizer);
-		transform.position = new Vector3(startPosition.x, startPosition.y, startPosition.z);
+		transform.position = startPosition;
 	}
 
 	public void SetPause(bool value) {
